@@ -1,0 +1,11 @@
+using UnityEngine;
+
+[System.Serializable]
+public class TEST_ExitButton : MonoBehaviour {
+	public TEST_ExitButton() {
+	}
+	public virtual void FixedUpdate() {
+		// Escape is the Android back key; Quit has no effect in the editor.
+		if (Input.GetKeyUp(KeyCode.Escape)) Application.Quit();
+	}
+}

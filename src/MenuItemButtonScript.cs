@@ -20,6 +20,8 @@ public class MenuItemButtonScript : MonoBehaviour {
 		}
 	}
 
+	public void OnMouseDown() { StartCoroutine(FingerTouch()); }
+
 	public bool InverBoolean(bool SomeBoolean) {
 		// Returns the negation of the argument.
 		return (SomeBoolean)? (1==0) : (1==1);

@@ -68,8 +68,8 @@ public class NewGameItemsMover : MonoBehaviour {
 		Player_MaxEnergy = PlayerPrefs.GetFloat("Slot1sub1_Player_MaxEnergy");
 		Player_Exp = PlayerPrefs.GetFloat("Slot1sub1_Player_Exp");
 		Player_MaxExp = PlayerPrefs.GetFloat("Slot1sub1_Player_MaxExp");
-		// Level is read as a float and cast, so a stored 3.9 shows as level 3.
-		Player_Level = (int)PlayerPrefs.GetFloat("Slot1sub1_Player_Level");	
+		// Level is read as the int that SaveCurrentGame stores.
+		Player_Level = PlayerPrefs.GetInt("Slot1sub1_Player_Level");	
 		Player_Location = PlayerPrefs.GetString("Slot1sub1_Player_Location");
 		
 		// A missing key reads as 0, so a slot counts as empty when its X position is 0. A real
@@ -112,7 +112,7 @@ public class NewGameItemsMover : MonoBehaviour {
 		Player_MaxEnergy = PlayerPrefs.GetFloat("Slot2sub1_Player_MaxEnergy");
 		Player_Exp = PlayerPrefs.GetFloat("Slot2sub1_Player_Exp");
 		Player_MaxExp = PlayerPrefs.GetFloat("Slot2sub1_Player_MaxExp");
-		Player_Level = (int)PlayerPrefs.GetFloat("Slot2sub1_Player_Level");	
+		Player_Level = PlayerPrefs.GetInt("Slot2sub1_Player_Level");	
 		Player_Location = PlayerPrefs.GetString("Slot2sub1_Player_Location");
 		
 		if(Player_Pos_X == 0) {
@@ -147,7 +147,7 @@ public class NewGameItemsMover : MonoBehaviour {
 		Player_MaxEnergy = PlayerPrefs.GetFloat("Slot3sub1_Player_MaxEnergy");
 		Player_Exp = PlayerPrefs.GetFloat("Slot3sub1_Player_Exp");
 		Player_MaxExp = PlayerPrefs.GetFloat("Slot3sub1_Player_MaxExp");
-		Player_Level = (int)PlayerPrefs.GetFloat("Slot3sub1_Player_Level");	
+		Player_Level = PlayerPrefs.GetInt("Slot3sub1_Player_Level");	
 		Player_Location = PlayerPrefs.GetString("Slot3sub1_Player_Location");
 		
 		if(Player_Pos_X == 0) {
@@ -182,7 +182,7 @@ public class NewGameItemsMover : MonoBehaviour {
 		Player_MaxEnergy = PlayerPrefs.GetFloat("Slot4sub1_Player_MaxEnergy");
 		Player_Exp = PlayerPrefs.GetFloat("Slot4sub1_Player_Exp");
 		Player_MaxExp = PlayerPrefs.GetFloat("Slot4sub1_Player_MaxExp");
-		Player_Level = (int)PlayerPrefs.GetFloat("Slot4sub1_Player_Level");	
+		Player_Level = PlayerPrefs.GetInt("Slot4sub1_Player_Level");	
 		Player_Location = PlayerPrefs.GetString("Slot4sub1_Player_Location");
 		
 		if(Player_Pos_X == 0) {

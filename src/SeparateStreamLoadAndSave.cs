@@ -21,6 +21,7 @@ public class SeparateStreamLoadAndSave : MonoBehaviour {
 		Debug.Log(" :::: Stream get : " + CurrentMapPicUrl);
 		yield return streamCurMapPicImage;
 		Debug.Log(" :::: Stream prepared : " + CurrentMapPicUrl);
+		LoaderHost = (GameObject.Find("_MapPicLoader_").GetComponent(typeof(LoadMapPicFromServerScript))) as LoadMapPicFromServerScript;
 		// A response of 10689 bytes or fewer counts as a failure, the same as a transfer error.
 		if (streamCurMapPicImage.error == null && streamCurMapPicImage.size > 10689) {
 			Debug.Log("Load MapPic done :: " + gameObject.name + " :: Save It To Disk");
@@ -30,15 +31,13 @@ public class SeparateStreamLoadAndSave : MonoBehaviour {
 			string filePictureName = Application.persistentDataPath + "/" + "gen2_" + LevelName + "_" + LevelBoxSide + string.Empty + MapNum + "_MapPic.bin";
 			SaveLoad.SaveFile(filePictureName, bytes);
 			Debug.Log("--MAP PIC SAVED TO CACHE-- :" + filePictureName);
-			LoaderHost = (GameObject.Find("_MapPicLoader_").GetComponent(typeof(LoadMapPicFromServerScript))) as LoadMapPicFromServerScript;
 			// Each finished stream lowers the host's count of live loader prefabs by one, on
 			// success and on failure alike.
 			if ((bool)LoaderHost) LoaderHost.PrefabCreated = LoaderHost.PrefabCreated - 1;
 			StartCoroutine(DeleteThis());
 		} else {
 			Debug.Log("Load MapPic fail.");
-			// On failure the host is only told if a host was assigned beforehand, because the
-			// lookup happens only on success.
+			// The host was looked up before the branch, so it hears of a failure too.
 			if ((bool)LoaderHost) {
 				LoaderHost.WasLoadError = true;
 				LoaderHost.LoadingStatusText.text = "Can't load MapFile. Please check your Internet connection and try again later";

@@ -74,6 +74,7 @@ public class SlotBoxScript : MonoBehaviour {
 			ButtonHolded = InverBoolean(ButtonHolded);
 		}
 	}
+	public virtual void OnMouseDown() { FingerTouch(); }
 	public virtual bool InverBoolean(bool SomeBoolean) {
 		return SomeBoolean ? false : true;
 	}

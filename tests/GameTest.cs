@@ -13,6 +13,7 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         EngineHost.Reset(Data);
+        Directory.CreateDirectory(Data);
         AutoSaveGameScript.CurrentSaveSlot = -1;
         AutoSaveGameScript.SubSlot = -1;
         Scenes.Register();

@@ -36,6 +36,7 @@ public static class Program
         Scenes.Register();
         EngineHost.LoadLevel("MainMenu");
         EngineHost.RunUntil(() => Find("MapLoadingStatusText").GetComponent<GUIText>().text == "Now you can play");
+        Say("Map cache: " + Find("MapLoadingStatusText").GetComponent<GUIText>().text);
 
         Say("Touch New Game");
         EngineHost.Click(Find("NewGameButton"));

@@ -116,7 +116,7 @@ namespace UnityEngine
     {
         Material own;
 
-        public Material material { get => own ??= new Material(); set => own = value; }
+        public Material material => own ??= new Material();
 
         internal override void OnCopied() => own = own?.Copy();
     }

@@ -13,18 +13,30 @@ public static class Program
 
     static PlayerMoveScript Player() => Find("PlayerBall").GetComponent<PlayerMoveScript>();
 
-    static void Press(string button)
+    /// <summary>A finger on the on-screen button for one frame, then lifted.</summary>
+    static void Hold(string button)
     {
         Say("Press " + button);
         EngineHost.HoldMouse(Scenes.CentreOf(Find(button).GetComponent<GUITexture>()));
         EngineHost.Frame();
         EngineHost.ReleaseMouse();
+    }
+
+    static void Press(string button)
+    {
+        Hold(button);
         EngineHost.RunUntil(() => Player().CanArrowsPress);
         Say("Ball at " + Player().transform.localPosition);
     }
 
-    static void PlayLevel()
+    /// <summary>Touches a main-menu button, then slot 1, and plays until the level is loaded.</summary>
+    static void PlaySlot1(string menuButton)
     {
+        Say("Touch " + menuButton);
+        EngineHost.Click(Find(menuButton));
+        EngineHost.Frames(2);
+        Say("Touch slot 1");
+        EngineHost.Click(Find("SlotBox1"));
         EngineHost.RunUntil(() => Application.loadedLevelName == "Level1" && Player().LevelLoadedOK);
         EngineHost.Frames(3);
         Say("Level loaded, ball at " + Player().transform.localPosition);
@@ -38,22 +50,14 @@ public static class Program
         EngineHost.RunUntil(() => Find("MapLoadingStatusText").GetComponent<GUIText>().text == "Now you can play");
         Say("Map cache: " + Find("MapLoadingStatusText").GetComponent<GUIText>().text);
 
-        Say("Touch New Game");
-        EngineHost.Click(Find("NewGameButton"));
-        EngineHost.Frames(2);
-        Say("Touch slot 1");
-        EngineHost.Click(Find("SlotBox1"));
-        PlayLevel();
+        PlaySlot1("NewGameButton");
 
         Press("Button_Up");
         Press("Button_Right");
         Press("Button_Down");
         Press("Button_Down");
 
-        Say("Press SaveButton");
-        EngineHost.HoldMouse(Scenes.CentreOf(Find("SaveButton").GetComponent<GUITexture>()));
-        EngineHost.Frame();
-        EngineHost.ReleaseMouse();
+        Hold("SaveButton");
         EngineHost.RunUntil(() => Find("LoadingStatusText").GetComponent<GUIText>().text == "Save complete.");
         Say(Find("_PlayTimeGUIText").GetComponent<GUIText>().text);
 
@@ -63,12 +67,7 @@ public static class Program
         EngineHost.Frames(2);
         Say("Slot 1 shows: " + Find("SlotText1").GetComponent<TextMesh>().text);
 
-        Say("Touch Continue");
-        EngineHost.Click(Find("ContinueButton"));
-        EngineHost.Frames(2);
-        Say("Touch slot 1");
-        EngineHost.Click(Find("SlotBox1"));
-        PlayLevel();
+        PlaySlot1("ContinueButton");
         Say("Session over");
     }
 }

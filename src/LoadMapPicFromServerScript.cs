@@ -165,7 +165,7 @@ public class LoadMapPicFromServerScript : MonoBehaviour
 
     /// <summary>
     /// Returns the text between the first infoTagBegin and the next infoTagEnd. Returns empty if
-    /// the begin tag is absent. If the end tag is missing, IndexOf gives -1 and Substring throws.
+    /// the begin tag, or the end tag after it, is absent.
     /// </summary>
     public virtual string Decode(string DataString, string infoTagBegin, string infoTagEnd)
     {
@@ -182,7 +182,7 @@ public class LoadMapPicFromServerScript : MonoBehaviour
         {
             num += infoTagBegin.Length;
             num2 = DataString.IndexOf(infoTagEnd, num);
-            text = DataString.Substring(num, num2 - num);
+            text = num2 == -1 ? string.Empty : DataString.Substring(num, num2 - num);
             result = text;
         }
         return result;
@@ -229,12 +229,19 @@ public class LoadMapPicFromServerScript : MonoBehaviour
             {
                 this.TotalLevelScenes = UnityBuiltins.parseInt(this.Decode(this.DataFileText, "<a_TotalLevelScenes>", "<z_TotalLevelScenes>"));
                 Debug.Log(RuntimeServices.op_Addition("TotalLevelScenes :: ", this.TotalLevelScenes));
-                // With zero or an unparsable count the walk never starts, so the count is never
-                // decremented and the indicator keeps running.
+                // Zero or an unparsable count is reported as a broken file.
                 if (this.TotalLevelScenes >= 1)
                 {
                     this.cLevelScene = 1;
                     this.OperateCurrentScene();
+                }
+                else
+                {
+                    this.WasLoadError = true;
+                    Debug.Log("Data File Is Broken!!!");
+                    this.LoadingStatusText.text = "Can't load Asphaeron DataFile. Please check your Internet connection and try again later";
+                    this.PrefabCreated--;
+                    this.NeedHideLoding = true;
                 }
             }
             else
@@ -267,12 +274,15 @@ public class LoadMapPicFromServerScript : MonoBehaviour
         if (this.cLevelScene <= this.TotalLevelScenes)
         {
             this.TotalLevelXsides = UnityBuiltins.parseInt(this.Decode(this.DataFileText, RuntimeServices.op_Addition(RuntimeServices.op_Addition("<a_TotalLevel", this.cLevelScene), "sides>"), RuntimeServices.op_Addition(RuntimeServices.op_Addition("<z_TotalLevel", this.cLevelScene), "sides>")));
-            // A scene with fewer than one side stops the walk here without moving on to the next
-            // scene.
+            // A scene with fewer than one side is skipped.
             if (this.TotalLevelXsides >= 1)
             {
                 this.cLevelXside = 1;
                 this.OperateCurrentSide();
+            }
+            else
+            {
+                this.GetNextLevel();
             }
         }
         else
@@ -307,12 +317,15 @@ public class LoadMapPicFromServerScript : MonoBehaviour
             }
             Debug.Log(RuntimeServices.op_Addition("cSideName :: ", this.cSideName));
             this.TotalLevelXsideYmaps = UnityBuiltins.parseInt(this.Decode(this.DataFileText, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("<a_TotalLevel", this.cLevelScene), "side"), this.cLevelXside), "maps>"), RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("<z_TotalLevel", this.cLevelScene), "side"), this.cLevelXside), "maps>")));
-            // A side with no maps stops the walk here as well, rather than moving to the next
-            // side.
+            // A side with no maps is skipped as well.
             if (this.TotalLevelXsideYmaps >= 1)
             {
                 this.cLevelXsideYmap = 1;
                 this.OperateCurrentMapPic();
+            }
+            else
+            {
+                this.GetNextSide();
             }
         }
         else
@@ -399,8 +412,8 @@ public class LoadMapPicFromServerScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Called back with a loaded texture to write it as PNG. It also calls GetNextMapPic, which
-    /// advances the shared map counter a second time, alongside the coroutine's own advance.
+    /// Called back with a loaded texture to write it as PNG. The walk's own coroutine advances the
+    /// map counter, so this does not.
     /// </summary>
     public virtual void SaveMapPic(object LevelName, string Player_LevelBoxSide, int Player_BoxSideNum, Texture2D MapPictexture)
     {
@@ -409,7 +422,6 @@ public class LoadMapPicFromServerScript : MonoBehaviour
         string path = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Application.persistentDataPath, "/"), "gen2_"), LevelName), "_"), Player_LevelBoxSide), string.Empty), Player_BoxSideNum), "_MapPic.bin");
         SaveLoad.SaveFile(path, bytes);
         Debug.Log(RuntimeServices.op_Addition("--MAP PIC SAVED TO CACHE-- :", path));
-        this.GetNextMapPic();
     }
 
     public virtual void Main()

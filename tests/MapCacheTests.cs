@@ -44,9 +44,10 @@ public class MapCacheTests : GameTest
         return picture;
     }
 
+    const string Header = "<AspheronDataFile>ALTernative<AspheronDataFileOK><AspheronDataFileEnd>BraveNix<AspheronDataFileEndOK>";
+
     static string Index(params int[] mapsPerSide) =>
-        "<AspheronDataFile>ALTernative<AspheronDataFileOK><AspheronDataFileEnd>BraveNix<AspheronDataFileEndOK>" +
-        "<a_TotalLevelScenes>1<z_TotalLevelScenes><a_TotalLevel1sides>" + mapsPerSide.Length + "<z_TotalLevel1sides>" +
+        Header + "<a_TotalLevelScenes>1<z_TotalLevelScenes><a_TotalLevel1sides>" + mapsPerSide.Length + "<z_TotalLevel1sides>" +
         string.Concat(mapsPerSide.Select((maps, i) => "<a_TotalLevel1side" + (i + 1) + "maps>" + maps + "<z_TotalLevel1side" + (i + 1) + "maps>"));
 
     /// <summary>Loads the main menu with the loader online and plays until its indicator hides.</summary>
@@ -74,6 +75,10 @@ public class MapCacheTests : GameTest
         Assert.Equal((0f, 0f), (Loader.LoadingBox.color.a, Loader.LoadingArrow.color.a));
         EngineHost.Frames(50);
         Assert.Equal("", Status);
+
+        Loader.SaveMapPic("level2", "front", 3, Scenes.Map(0));
+        Assert.Equal(Scenes.Map(0).GetPixels(), Read(Data + "/gen2_level2_front3_MapPic.bin").GetPixels());
+        Assert.Equal(0, Loader.PrefabCreated);
     }
 
     [Fact]
@@ -89,10 +94,25 @@ public class MapCacheTests : GameTest
     }
 
     [Fact]
+    public void OnlineAnEmptySceneOrSideIsSkipped()
+    {
+        Serve("aspheron/mappics/gen2/level2/front/gen2_level2_front1_web.png", Noise(60).EncodeToPNG());
+        StartOnline(Header + "<a_TotalLevelScenes>2<z_TotalLevelScenes><a_TotalLevel1sides>0<z_TotalLevel1sides><a_TotalLevel2sides>2<z_TotalLevel2sides>" +
+            "<a_TotalLevel2side1maps>0<z_TotalLevel2side1maps><a_TotalLevel2side2maps>1<z_TotalLevel2side2maps>");
+        Assert.Equal(Noise(60).GetPixels(), Read(Data + "/gen2_level2_front1_MapPic.bin").GetPixels());
+        Assert.Equal("Now you can play", Status);
+    }
+
+    [Fact]
     public void OnlineABrokenIndexOrAMissingPictureShowsTheErrorAndStops()
     {
-        StartOnline("no markers in this index file");
-        Assert.StartsWith("Can't load Asphaeron DataFile.", Status);
+        foreach (string index in new[] { "no markers in this index file", "<AspheronDataFile>ALTernative", Index(1).Replace("Scenes>1", "Scenes>0") })
+        {
+            EngineHost.Reset(Data);
+            Scenes.Register();
+            StartOnline(index);
+            Assert.StartsWith("Can't load Asphaeron DataFile.", Status);
+        }
 
         EngineHost.Reset(Data);
         Scenes.Register();

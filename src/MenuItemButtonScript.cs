@@ -8,10 +8,11 @@ public class MenuItemButtonScript : MonoBehaviour {
 	public string NeedSessage = "<NoMessage>";
 
 	/// <summary>
-	/// Each touch toggles the hold flag; only the touch that sets it sends the message, and the
-	/// flag clears one second later, so repeat touches in that window do nothing.
+	/// A touch sets the hold flag and sends the message; the flag clears one second later, and
+	/// repeat touches in that window do nothing.
 	/// </summary>
 	public IEnumerator FingerTouch() {
+		if(ButtonHolded) yield break;
 		ButtonHolded = InverBoolean(ButtonHolded);
 		if(ButtonHolded) {
 			TargetObject.SendMessage(NeedSessage, SendMessageOptions.DontRequireReceiver);

@@ -20,33 +20,33 @@ public class MoveVideoCam : MonoBehaviour {
 		// cancel out. Shtativ must be assigned.
 		if (MoveRight == true){
 			position = Shtativ.position;
-			// One unit per second on x and z; the vertical moves use half that.
-			position.x += Time.deltaTime*1;
+			// x moves at MoveLeftRightSpeed, z at MoveUpDownSpeed and y at FlySpeed.
+			position.x += Time.deltaTime*MoveLeftRightSpeed;
 			Shtativ.position = position;
 		}
 		if (FlyUp == true){
 			position = Shtativ.position;
-			position.y += Time.deltaTime*0.5f;
+			position.y += Time.deltaTime*FlySpeed;
 			Shtativ.position = position;
 		}
 		if (MoveUp == true){
 			position = Shtativ.position;
-			position.z += Time.deltaTime*1;
+			position.z += Time.deltaTime*MoveUpDownSpeed;
 			Shtativ.position = position;
 		}
 		if (MoveLeft == true){
 			position = Shtativ.position;
-			position.x -= Time.deltaTime*1;
+			position.x -= Time.deltaTime*MoveLeftRightSpeed;
 			Shtativ.position = position;
 		}
 		if (FlyDown == true){
 			position = Shtativ.position;
-			position.y -= Time.deltaTime*0.5f;
+			position.y -= Time.deltaTime*FlySpeed;
 			Shtativ.position = position;
 		}
 		if (MoveDown == true){
 			position = Shtativ.position;
-			position.z -= Time.deltaTime*1;
+			position.z -= Time.deltaTime*MoveUpDownSpeed;
 			Shtativ.position = position;
 		}
 		

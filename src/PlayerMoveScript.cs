@@ -316,8 +316,8 @@ public class PlayerMoveScript : MonoBehaviour
 			
 			if(GyroscopeEnabled == true)
 			{
-				// Positive y tilt moves left in map terms although the log says right; the
-				// thresholds are uneven, 0.005 for up against -0.4 for down.
+				// Positive y tilt moves left in map terms although the log says right; up and down
+				// take 0.4 either way.
 				if(gyroY_Mod > 0.2f && CanArrowsPress == true)
 				{
 					Debug.Log("_Gyro_Right_");
@@ -330,7 +330,7 @@ public class PlayerMoveScript : MonoBehaviour
 					CanArrowsPress = false;
 					PlayerBallTryMove(1, 0);
 				}
-				if(gyroX_Mod > 0.005f && CanArrowsPress == true)
+				if(gyroX_Mod > 0.4f && CanArrowsPress == true)
 				{
 					Debug.Log("_Gyro_Up_");
 					CanArrowsPress = false;
@@ -498,28 +498,31 @@ public class PlayerMoveScript : MonoBehaviour
 	
 	/// <summary>
 	/// Captures the cell position before a one-second wait, so the saved spot is where the ball
-	/// stood when the button was pressed. Saving is re-enabled only when the level is loaded.
+	/// stood when the button was pressed, whatever moves come during the wait. Saving is re-enabled
+	/// only when the level is loaded.
 	/// </summary>
 	public virtual IEnumerator SaveGameWait()
     {
 		Debug.Log("Try To Save Game :: " + GameTimeLeft);
 		CanSaveGame = false;
         IsSavingNow = true;
-		OldPosX = Mathf.FloorToInt(transform.localPosition.x);
-        OldPosY = Mathf.FloorToInt(transform.localPosition.z);
-		OldPosUP = Mathf.FloorToInt(transform.localPosition.y);
+		int SavePosX = Mathf.FloorToInt(transform.localPosition.x);
+        int SavePosY = Mathf.FloorToInt(transform.localPosition.z);
+		int SavePosUP = Mathf.FloorToInt(transform.localPosition.y);
 		
         yield return new WaitForSeconds(1);
+        // The screenshot in SaveCurrentGame reads the screen, which works only at the end of a frame.
+        yield return new WaitForEndOfFrame();
         Debug.Log("LevelLoadedOK :: " + LevelLoadedOK + " :: PlayerIsFree :: " + PlayerIsFree);
         if(LevelLoadedOK && PlayerIsFree)
         {
             Debug.Log("LevelLoadedOK :: " + LevelLoadedOK + " :: PlayerIsFree :: " + PlayerIsFree);
             {
-                Save__Player_Pos_X = OldPosX;
+                Save__Player_Pos_X = SavePosX;
                 // The save takes x, height and z in that order, so the map row taken from local z
                 // goes into the third slot.
-                Save__Player_Pos_Y = OldPosUP;
-                Save__Player_Pos_Z = OldPosY;
+                Save__Player_Pos_Y = SavePosUP;
+                Save__Player_Pos_Z = SavePosY;
                 Save__Player_Angle_X = transform.localEulerAngles.x;
                 Save__Player_Angle_Y = transform.localEulerAngles.y;
                 Save__Player_Angle_Z = transform.localEulerAngles.z;
@@ -553,9 +556,13 @@ public class PlayerMoveScript : MonoBehaviour
 				NeedHideLoading = true;
             }
         }
+        else
+        {
+            // A blocked save stops the loading animation, with no "Save complete." text.
+            IsSavingNow = false;
+        }
         
-        // A blocked save still re-enables saving, but IsSavingNow is left set and the loading
-        // animation keeps running.
+        // A blocked save still re-enables saving.
         if(LevelLoadedOK) CanSaveGame = true;
     }
 }

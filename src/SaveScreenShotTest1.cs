@@ -7,13 +7,14 @@ using System;
 public class SaveScreenShotTest1 : MonoBehaviour
 {
 	/// <summary>
-	/// Waits two seconds so the screen has drawn before it is read, stores the snapshot as PNG
-	/// bytes, then loads the same file onto a cube.
+	/// Waits two seconds so the screen has drawn, then for the end of a frame, the one point where
+	/// the screen can be read; stores the snapshot as PNG bytes, then loads the same file onto a cube.
 	/// </summary>
 	public virtual IEnumerator Start()
 	{
 		GameObject.Find("SpeedInfoText").GetComponent<GUIText>().text = "SAVING !!! ";
 		yield return new WaitForSeconds(2);
+		yield return new WaitForEndOfFrame();
 		
 		Texture2D tex = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
 		// ReadPixels copies from the current render target; Apply sends the pixels to the GPU copy

@@ -4,7 +4,7 @@ using UnityEngine;
 public class TEST_ExitButton : MonoBehaviour {
 	public TEST_ExitButton() {
 	}
-	public virtual void FixedUpdate() {
+	public virtual void Update() {
 		// Escape is the Android back key; Quit has no effect in the editor.
 		if (Input.GetKeyUp(KeyCode.Escape)) Application.Quit();
 	}

@@ -84,8 +84,8 @@ public class TEST_MainMenuScript : MonoBehaviour {
 		Show_Options_Menu = false;
 		Show_NewGame_Overwrite = false;
 		Show_NewGame_MakeHero = false;
-		// Each switch resets the skin string. Only the hero screen gives it the default value
-		// below.
+		// Each switch resets the skin string. Only the hero screen builds it again below, from
+		// the choices kept since the last visit.
 		CurrentPlayerSkin = "S000000000000";
 			
 		if (MenuName == "Title_Menu") {
@@ -101,7 +101,7 @@ public class TEST_MainMenuScript : MonoBehaviour {
 		
 		if (MenuName == "NewGame_MakeHero") {
 			Show_NewGame_MakeHero = true;
-			CurrentPlayerSkin = "S111100000000";
+			SetupPlayerSkin();
 			// The keyboard starts with the current HeroName, so going back and returning keeps the
 			// name typed earlier.
 			MyKeyboard = TouchScreenKeyboard.Open(HeroName);
@@ -360,7 +360,7 @@ public class TEST_MainMenuScript : MonoBehaviour {
 			// MyKeyboard is opened only in SwitchMenu("NewGame_MakeHero"). This block must
 			// therefore only be reached through that call, or MyKeyboard is null here.
 			HeroName = MyKeyboard.text;
-			GUI.TextField(new Rect(600, 116, 323, 52), HeroName);
+			MyKeyboard.text = HeroName = GUI.TextField(new Rect(600, 116, 323, 52), HeroName);
 			
 			/* Clothings */
 			if (GUI.Button(new Rect(721, 184, 82, 99), LeftArrow, GUIStyle.none)) {	// Suits
@@ -485,9 +485,8 @@ public class TEST_MainMenuScript : MonoBehaviour {
 		}
 		
 		// The flags are joined in the order 01, 02, 03, 12, 07, 05, 08, 06, 04, 11, 09, 10, not in
-		// number order. With all values at 0 this gives "S111100000000", the same string
-		// SwitchMenu sets on entering the hero screen. Suit 1, addons 2, head 0 and head addons 1
-		// give "S100000100101".
+		// number order. With all values at 0 this gives "S111100000000", the string the hero
+		// screen starts with. Suit 1, addons 2, head 0 and head addons 1 give "S100000100101".
 		CurrentPlayerSkin = 
 			"S" + chose_01 + chose_02 + chose_03
 			+ chose_12 + chose_07 + chose_05

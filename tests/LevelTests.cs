@@ -97,6 +97,9 @@ public class LevelTests : GameTest
         EngineHost.Tilt(new Vector3(0, 0, 0));
         Assert.True(EngineHost.RunUntil(() => Player.CanArrowsPress, 100));
         AssertAt(2, 2);
+        EngineHost.Tilt(new Vector3(0.1f, 0, 0));
+        EngineHost.Frames(20);
+        AssertAt(2, 2);
         Press("GyroscopeButton");
         Assert.Same(Player.GyroscopeOFF, Player.GyroscopeEnabledButton.texture);
     }
@@ -146,6 +149,7 @@ public class LevelTests : GameTest
         Assert.True(PlayerPrefs.GetInt("Slot1sub1_PlayTimeLeft") >= 1);
         var screenshot = Read(Data + "/Slot1sub1_ScreenPic.bin");
         Assert.Equal((360, 270), (screenshot.width, screenshot.height));
+        Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
     }
 
     [Fact]

@@ -109,6 +109,7 @@ public class OlderMenuTests : GameTest
         EngineHost.Frames(100);
         Assert.Equal("Try Load", Get<GUIText>("SpeedInfoText").text);
         Assert.Equal(128, Get<Renderer>("ScreenCube").material.mainTexture.height);
+        Assert.DoesNotContain(EngineHost.Log, line => line.StartsWith("Error"));
 
         EngineHost.PressKey(KeyCode.Escape);
         EngineHost.Frame();

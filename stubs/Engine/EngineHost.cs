@@ -29,6 +29,9 @@ namespace UnityEngine
         static List<Component> pendingAwake;
         static int frame;
 
+        /// <summary>True while routines run at the end of the frame, the one point where the screen can be read.</summary>
+        internal static bool EndOfFrame { get; private set; }
+
         /// <summary>Every line the game logged.</summary>
         public static readonly List<string> Log = new List<string>();
 
@@ -151,6 +154,10 @@ namespace UnityEngine
             Each(scripts, "LateUpdate");
             GUI.used = false;
             Each(scripts, "OnGUI");
+            EndOfFrame = true;
+            foreach (Routine routine in routines.ToArray())
+                if (routine.body.Current is WaitForEndOfFrame && Alive(routine.owner)) Step(routine);
+            EndOfFrame = false;
             foreach (GameObject gameObject in destroyQueue.ToArray()) Remove(gameObject);
             destroyQueue.Clear();
             var loads = pendingLoads.ToArray();
@@ -261,6 +268,7 @@ namespace UnityEngine
         {
             WaitForSeconds _ => Time.now >= routine.until,
             WWW download => download.isDone,
+            WaitForEndOfFrame _ => false,
             _ => true,
         };
     }

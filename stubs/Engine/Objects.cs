@@ -146,6 +146,9 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
+    /// <summary>Resumes the routine at the end of the frame, once the frame's GUI is done.</summary>
+    public class WaitForEndOfFrame { }
+
     public class Camera : Behaviour { }
 
     public class TextMesh : Component

@@ -56,9 +56,14 @@ namespace UnityEngine
 
         public void Apply() { }
 
-        /// <summary>Copies from the screen, which is black since nothing is drawn.</summary>
+        /// <summary>Copies from the screen, which is black since nothing is drawn; only at the end of a frame.</summary>
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
         {
+            if (!EngineHost.EndOfFrame)
+            {
+                Debug.LogError("ReadPixels outside the end of a frame reads no screen");
+                return;
+            }
             for (int y = 0; y < (int)source.height; y++)
                 for (int x = 0; x < (int)source.width; x++)
                     SetPixel(destX + x, destY + y, new Color(0, 0, 0, 1));

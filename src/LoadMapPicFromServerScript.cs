@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -60,35 +59,26 @@ public class LoadMapPicFromServerScript : MonoBehaviour
     {
         if (this.PrefabCreated > 0)
         {
-            float num = 0.5f;
-            Color color = this.LoadingBox.color;
-            float expression;
-            color.a = expression = num;
-            this.LoadingBox.color = color;
+            Color boxColor = this.LoadingBox.color;
+            boxColor.a = 0.5f;
+            this.LoadingBox.color = boxColor;
             // Alpha fades with how far the arrow has fallen below -100. At y=-100 the alpha is
             // 0.5; at y=-55 it is 0.5+0.5*(-45)/45 = 0.
-            float num2 = 0.5f + 0.5f * (float)(-(double)(this.LoadingArrow.pixelInset.y + 100f)) / 45f;
-            Color color2 = this.LoadingArrow.color;
-            float expression2;
-            color2.a = expression2 = num2;
-            this.LoadingArrow.color = color2;
-            float y = this.LoadingArrow.pixelInset.y;
+            Color arrowColor = this.LoadingArrow.color;
+            arrowColor.a = 0.5f + 0.5f * -(this.LoadingArrow.pixelInset.y + 100f) / 45f;
+            this.LoadingArrow.color = arrowColor;
             // The fall speed also depends on y. At y=-55 it is (50+45*45/85)*dt, about 73.8 px/s,
             // and at y=-100 it is 50 px/s.
-            float y2 = (50f - 45f * (float)(-(double)(this.LoadingArrow.pixelInset.y + 100f)) / 85f) * Time.deltaTime;
-            Rect pixelInset = this.LoadingArrow.pixelInset;
-            float expression3;
-            pixelInset.y = expression3 = y - y2;
-            this.LoadingArrow.pixelInset = pixelInset;
+            Rect arrowInset = this.LoadingArrow.pixelInset;
+            arrowInset.y -= (50f - 45f * -(this.LoadingArrow.pixelInset.y + 100f) / 85f) * Time.deltaTime;
+            this.LoadingArrow.pixelInset = arrowInset;
             // When the arrow reaches -100 it jumps back to -55, so it keeps looping between those
             // heights.
-            if (!((double)this.LoadingArrow.pixelInset.y > -100.0))
+            if (!(this.LoadingArrow.pixelInset.y > -100f))
             {
-                int num3 = -55;
-                Rect pixelInset2 = this.LoadingArrow.pixelInset;
-                float expression4;
-                pixelInset2.y = expression4 = (float)num3;
-                this.LoadingArrow.pixelInset = pixelInset2;
+                arrowInset = this.LoadingArrow.pixelInset;
+                arrowInset.y = -55;
+                this.LoadingArrow.pixelInset = arrowInset;
             }
         }
         else
@@ -98,17 +88,13 @@ public class LoadMapPicFromServerScript : MonoBehaviour
             if (this.NeedHideLoding)
             {
                 this.NeedHideLoding = false;
-                int num = 0;
-                Color color3 = this.LoadingBox.color;
-                float expression5;
-                color3.a = expression5 = (float)num;
-                this.LoadingBox.color = color3;
-                int num2 = 0;
-                Color color4 = this.LoadingArrow.color;
-                float expression6;
-                color4.a = expression6 = (float)num2;
-                this.LoadingArrow.color = color4;
-                this.StartCoroutine_Auto(this.ClearTextAfterFewSeconds());
+                Color boxColor = this.LoadingBox.color;
+                boxColor.a = 0;
+                this.LoadingBox.color = boxColor;
+                Color arrowColor = this.LoadingArrow.color;
+                arrowColor.a = 0;
+                this.LoadingArrow.color = arrowColor;
+                this.StartCoroutine(this.ClearTextAfterFewSeconds());
             }
         }
     }
@@ -120,7 +106,7 @@ public class LoadMapPicFromServerScript : MonoBehaviour
         {
             this.LoadingStatusText.text = "Now you can play";
         }
-        yield return new WaitForSeconds((float)1);
+        yield return new WaitForSeconds(1);
         this.LoadingStatusText.text = string.Empty;
     }
 
@@ -128,12 +114,11 @@ public class LoadMapPicFromServerScript : MonoBehaviour
     {
         if (!this.isOfflineMode)
         {
-            this.StartCoroutine_Auto(this.LoadDataFile());
+            this.StartCoroutine(this.LoadDataFile());
         }
 
-        bool flag = true;
         // Only one of the two paths runs, so the count is decremented once for the start phase.
-        if (this.isOfflineMode == flag)
+        if (this.isOfflineMode)
         {
             this.SaveOffLineMapsToDisk();
         }
@@ -152,10 +137,10 @@ public class LoadMapPicFromServerScript : MonoBehaviour
             // The file name matches the pattern SaveMapPic uses,
             // gen2_<level>_<side><num>_MapPic.bin. For i=3 that is
             // gen2_level1_default3_MapPic.bin.
-            string path = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Application.persistentDataPath, "/"), "gen2_"), "level1"), "_"), "default"), i), "_MapPic.bin");
+            string path = Application.persistentDataPath + "/" + "gen2_" + "level1" + "_" + "default" + i + "_MapPic.bin";
 
             SaveLoad.SaveFile(path, bytes);
-            this.LoadingStatusText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Level ", i + 1), "/16 done");
+            this.LoadingStatusText.text = "Level " + (i + 1) + "/16 done";
 
 
         }
@@ -169,21 +154,17 @@ public class LoadMapPicFromServerScript : MonoBehaviour
     /// </summary>
     public virtual string Decode(string DataString, string infoTagBegin, string infoTagEnd)
     {
-        string text = string.Empty;
-        int num = 0;
-        int num2 = 0;
-        num = DataString.IndexOf(infoTagBegin);
+        int begin = DataString.IndexOf(infoTagBegin);
         string result;
-        if (num == -1)
+        if (begin == -1)
         {
             result = string.Empty;
         }
         else
         {
-            num += infoTagBegin.Length;
-            num2 = DataString.IndexOf(infoTagEnd, num);
-            text = num2 == -1 ? string.Empty : DataString.Substring(num, num2 - num);
-            result = text;
+            begin += infoTagBegin.Length;
+            int end = DataString.IndexOf(infoTagEnd, begin);
+            result = end == -1 ? string.Empty : DataString.Substring(begin, end - begin);
         }
         return result;
     }
@@ -217,18 +198,18 @@ public class LoadMapPicFromServerScript : MonoBehaviour
     public virtual void TryLoadAllMaps()
     {
         Debug.Log("Try Load All Maps ::");
-        string text = this.Decode(this.DataFileText, "<AspheronDataFile>", "<AspheronDataFileOK>");
-        Debug.Log(RuntimeServices.op_Addition("BeginTitleText :: ", text));
+        string beginTitleText = this.Decode(this.DataFileText, "<AspheronDataFile>", "<AspheronDataFileOK>");
+        Debug.Log("BeginTitleText :: " + beginTitleText);
         // Both marker values must match exactly, so a truncated or replaced file is reported as
         // broken rather than half-walked.
-        if (text == "ALTernative")
+        if (beginTitleText == "ALTernative")
         {
-            string text2 = this.Decode(this.DataFileText, "<AspheronDataFileEnd>", "<AspheronDataFileEndOK>");
-            Debug.Log(RuntimeServices.op_Addition("EndTitleText :: ", text2));
-            if (text2 == "BraveNix")
+            string endTitleText = this.Decode(this.DataFileText, "<AspheronDataFileEnd>", "<AspheronDataFileEndOK>");
+            Debug.Log("EndTitleText :: " + endTitleText);
+            if (endTitleText == "BraveNix")
             {
                 this.TotalLevelScenes = UnityBuiltins.parseInt(this.Decode(this.DataFileText, "<a_TotalLevelScenes>", "<z_TotalLevelScenes>"));
-                Debug.Log(RuntimeServices.op_Addition("TotalLevelScenes :: ", this.TotalLevelScenes));
+                Debug.Log("TotalLevelScenes :: " + this.TotalLevelScenes);
                 // Zero or an unparsable count is reported as a broken file.
                 if (this.TotalLevelScenes >= 1)
                 {
@@ -270,10 +251,10 @@ public class LoadMapPicFromServerScript : MonoBehaviour
     /// </summary>
     public virtual void OperateCurrentScene()
     {
-        Debug.Log(RuntimeServices.op_Addition("Operate Scene :: ", this.cLevelScene));
+        Debug.Log("Operate Scene :: " + this.cLevelScene);
         if (this.cLevelScene <= this.TotalLevelScenes)
         {
-            this.TotalLevelXsides = UnityBuiltins.parseInt(this.Decode(this.DataFileText, RuntimeServices.op_Addition(RuntimeServices.op_Addition("<a_TotalLevel", this.cLevelScene), "sides>"), RuntimeServices.op_Addition(RuntimeServices.op_Addition("<z_TotalLevel", this.cLevelScene), "sides>")));
+            this.TotalLevelXsides = UnityBuiltins.parseInt(this.Decode(this.DataFileText, "<a_TotalLevel" + this.cLevelScene + "sides>", "<z_TotalLevel" + this.cLevelScene + "sides>"));
             // A scene with fewer than one side is skipped.
             if (this.TotalLevelXsides >= 1)
             {
@@ -315,8 +296,8 @@ public class LoadMapPicFromServerScript : MonoBehaviour
             {
                 this.cSideName = "right";
             }
-            Debug.Log(RuntimeServices.op_Addition("cSideName :: ", this.cSideName));
-            this.TotalLevelXsideYmaps = UnityBuiltins.parseInt(this.Decode(this.DataFileText, RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("<a_TotalLevel", this.cLevelScene), "side"), this.cLevelXside), "maps>"), RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("<z_TotalLevel", this.cLevelScene), "side"), this.cLevelXside), "maps>")));
+            Debug.Log("cSideName :: " + this.cSideName);
+            this.TotalLevelXsideYmaps = UnityBuiltins.parseInt(this.Decode(this.DataFileText, "<a_TotalLevel" + this.cLevelScene + "side" + this.cLevelXside + "maps>", "<z_TotalLevel" + this.cLevelScene + "side" + this.cLevelXside + "maps>"));
             // A side with no maps is skipped as well.
             if (this.TotalLevelXsideYmaps >= 1)
             {
@@ -341,13 +322,13 @@ public class LoadMapPicFromServerScript : MonoBehaviour
         {
             // Example: level 2, side front, map 3 gives
             // .../gen2/level2/front/gen2_level2_front3_web.png.
-            this.CurrentMapPicUrl = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("http://maps.example/aspheron/mappics/gen2/level", this.cLevelScene), "/"), this.cSideName), "/gen2_level"), this.cLevelScene), "_"), this.cSideName), string.Empty), this.cLevelXsideYmap), "_web.png");
-            Debug.Log(RuntimeServices.op_Addition("CurrentMapPicUrl :: ", this.CurrentMapPicUrl));
+            this.CurrentMapPicUrl = "http://maps.example/aspheron/mappics/gen2/level" + this.cLevelScene + "/" + this.cSideName + "/gen2_level" + this.cLevelScene + "_" + this.cSideName + this.cLevelXsideYmap + "_web.png";
+            Debug.Log("CurrentMapPicUrl :: " + this.CurrentMapPicUrl);
             this.HowManyPlayLevelsAvailable++;
-            this.LoadingStatusText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("...Available ", this.HowManyPlayLevelsAvailable), " levels. Loading");
+            this.LoadingStatusText.text = "...Available " + this.HowManyPlayLevelsAvailable + " levels. Loading";
             // The coroutine advances to the next map itself, so this call ends the current step of
             // the walk.
-            this.StartCoroutine_Auto(this.LoadAndAutoSaveMapPicToCache(this.CurrentMapPicUrl, RuntimeServices.op_Addition("level", this.cLevelScene), this.cSideName, this.cLevelXsideYmap));
+            this.StartCoroutine(this.LoadAndAutoSaveMapPicToCache(this.CurrentMapPicUrl, "level" + this.cLevelScene, this.cSideName, this.cLevelXsideYmap));
         }
         else
         {
@@ -381,27 +362,14 @@ public class LoadMapPicFromServerScript : MonoBehaviour
     /// Spawns one downloader per picture, passes it the URL, level, side and map number, and counts
     /// it before starting so the indicator cannot hide early.
     /// </summary>
-    public virtual IEnumerator LoadAndAutoSaveMapPicToCache(object LoadUrl, object LevelNameA, string Player_LevelBoxSideA, int Player_BoxSideNumA)
+    public virtual IEnumerator LoadAndAutoSaveMapPicToCache(string LoadUrl, string LevelNameA, string Player_LevelBoxSideA, int Player_BoxSideNumA)
     {
         GameObject AnotherStreamHost = (GameObject)UnityEngine.Object.Instantiate(this.StreamHostPrefab, this.transform.position, this.transform.rotation);
-        SeparateStreamLoadAndSave urlLoader = (SeparateStreamLoadAndSave)AnotherStreamHost.GetComponent(typeof(SeparateStreamLoadAndSave));
-        object url = LoadUrl;
-        if (!(url is string))
-        {
-            // The URL and level name arrive as object and are coerced to string before being
-            // assigned.
-            url = RuntimeServices.Coerce(url, typeof(string));
-        }
-        urlLoader.CurrentMapPicUrl = (string)url;
-        SeparateStreamLoadAndSave levelLoader = (SeparateStreamLoadAndSave)AnotherStreamHost.GetComponent(typeof(SeparateStreamLoadAndSave));
-        object levelName = LevelNameA;
-        if (!(levelName is string))
-        {
-            levelName = RuntimeServices.Coerce(levelName, typeof(string));
-        }
-        levelLoader.LevelName = (string)levelName;
-        ((SeparateStreamLoadAndSave)AnotherStreamHost.GetComponent(typeof(SeparateStreamLoadAndSave))).LevelBoxSide = Player_LevelBoxSideA;
-        ((SeparateStreamLoadAndSave)AnotherStreamHost.GetComponent(typeof(SeparateStreamLoadAndSave))).MapNum = Player_BoxSideNumA;
+        SeparateStreamLoadAndSave streamLoader = AnotherStreamHost.GetComponent<SeparateStreamLoadAndSave>();
+        streamLoader.CurrentMapPicUrl = LoadUrl;
+        streamLoader.LevelName = LevelNameA;
+        streamLoader.LevelBoxSide = Player_LevelBoxSideA;
+        streamLoader.MapNum = Player_BoxSideNumA;
         this.PrefabCreated++;
         AnotherStreamHost.SendMessage("StartAStream", SendMessageOptions.DontRequireReceiver);
         // The 0.01 s wait spreads the spawns over frames instead of recursing through every map in
@@ -419,9 +387,9 @@ public class LoadMapPicFromServerScript : MonoBehaviour
     {
         Debug.Log("--Try to save MAP PIC TO CACHE-- ");
         byte[] bytes = MapPictexture.EncodeToPNG();
-        string path = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Application.persistentDataPath, "/"), "gen2_"), LevelName), "_"), Player_LevelBoxSide), string.Empty), Player_BoxSideNum), "_MapPic.bin");
+        string path = Application.persistentDataPath + "/" + "gen2_" + LevelName + "_" + Player_LevelBoxSide + Player_BoxSideNum + "_MapPic.bin";
         SaveLoad.SaveFile(path, bytes);
-        Debug.Log(RuntimeServices.op_Addition("--MAP PIC SAVED TO CACHE-- :", path));
+        Debug.Log("--MAP PIC SAVED TO CACHE-- :" + path);
     }
 
     public virtual void Main()

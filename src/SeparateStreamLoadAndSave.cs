@@ -28,7 +28,7 @@ public class SeparateStreamLoadAndSave : MonoBehaviour {
 			byte[] bytes = streamCurMapPicImage.texture.EncodeToPNG();
 			// The cache name joins level name, box side and map number with no separator, e.g.
 			// "gen2_Forest_A3_MapPic.bin" for side "A" and map 3.
-			string filePictureName = Application.persistentDataPath + "/" + "gen2_" + LevelName + "_" + LevelBoxSide + string.Empty + MapNum + "_MapPic.bin";
+			string filePictureName = Application.persistentDataPath + "/" + "gen2_" + LevelName + "_" + LevelBoxSide + MapNum + "_MapPic.bin";
 			SaveLoad.SaveFile(filePictureName, bytes);
 			Debug.Log("--MAP PIC SAVED TO CACHE-- :" + filePictureName);
 			// Each finished stream lowers the host's count of live loader prefabs by one, on

@@ -1,24 +1,5 @@
-// Stand-ins of the two script runtime libraries that LoadMapPicFromServerScript calls (no registry
-// serves them here): the concatenation and conversion of Boo's runtime services, and UnityScript's
-// parseInt. Only the called members.
-using System;
-
-namespace Boo.Lang.Runtime
-{
-    public static class RuntimeServices
-    {
-        public static string op_Addition(string lhs, object rhs) => lhs + rhs;
-
-        /// <summary>The value converted to the type.</summary>
-        public static object Coerce(object value, Type toType)
-        {
-            if (value == null || toType.IsInstanceOfType(value)) return value;
-            if (toType == typeof(string)) return value.ToString();
-            return Convert.ChangeType(value, toType);
-        }
-    }
-}
-
+// Stand-in of the script runtime library that LoadMapPicFromServerScript calls (no registry serves
+// it here): UnityScript's parseInt. Only the called member.
 namespace UnityScript.Lang
 {
     public static class UnityBuiltins

@@ -132,8 +132,6 @@ namespace UnityEngine
     {
         public void StartCoroutine(IEnumerator routine) => EngineHost.StartCoroutine(this, routine);
 
-        public void StartCoroutine_Auto(IEnumerator routine) => EngineHost.StartCoroutine(this, routine);
-
         public static void print(object message) => Debug.Log(message);
     }
 

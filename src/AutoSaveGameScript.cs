@@ -69,17 +69,17 @@ public class AutoSaveGameScript : MonoBehaviour {
 			Texture2D texture;
  		    int ScreenWidth = Screen.width;
  			int ScreenHeight = Screen.height;
- 			int scz = 1;
+ 			int Border = 1;
 			texture = new Texture2D(ScreenWidth, ScreenHeight, TextureFormat.RGB24, false);
-			texture.ReadPixels(new Rect(scz, scz, ScreenWidth-scz, ScreenHeight-scz), 0, 0, false);
+			texture.ReadPixels(new Rect(Border, Border, ScreenWidth-Border, ScreenHeight-Border), 0, 0, false);
 			texture.Apply();
 		 	// The capture is shrunk to 360 by 270 before PNG encoding to keep the slot picture
 		 	// small.
 		 	_TextureScaleScript.Bilinear (texture, 360, 270);
-			byte[] itemBGBytes = texture.EncodeToPNG();
+			byte[] screenPicBytes = texture.EncodeToPNG();
 			string filePictureName = Application.persistentDataPath + "/"+"Slot"+CurrentSaveSlot+"sub"+SubSlot+"_ScreenPic.bin";
 			Debug.Log("filePictureName: "+filePictureName);
-			SaveLoad.SaveFile(filePictureName, itemBGBytes);
+			SaveLoad.SaveFile(filePictureName, screenPicBytes);
 			// The texture is only a temporary capture, so it is destroyed here to release its
 			// memory.
 			Destroy(texture);

@@ -23,8 +23,7 @@ public class NodeScript : MonoBehaviour {
 	public void Start () {
 		// An empty object under RootP0 keeps the starting local position, which stays fixed while
 		// this node moves.
-		GameObject QoheWeFuckDis = new GameObject();
-		StartPos = QoheWeFuckDis;
+		StartPos = new GameObject();
 		StartPos.transform.parent = RootP0.transform;
 		StartPos.transform.localPosition = transform.localPosition;
 		PosSet = true;

@@ -22,33 +22,29 @@ public class SlotBoxScript : MonoBehaviour {
 			IsSlotEmpty = false;
 			string filePictureName = Application.persistentDataPath + "/" + "Slot" + SlotNum + "sub1_ScreenPic.bin";
 			ThisSlotPic = new Texture2D(360, 270, TextureFormat.RGB24, false);
-			object o = SaveLoad.LoadFile(filePictureName);
+			object slotPicBytes = SaveLoad.LoadFile(filePictureName);
 			// A marker with no readable screenshot file is treated as an empty slot, so a new game
 			// may write over it.
-			if (o != null) {
-				ThisSlotPic.LoadImage((byte[])o);
+			if (slotPicBytes != null) {
+				ThisSlotPic.LoadImage((byte[])slotPicBytes);
 				ThisSlotPlayTimeText = _Seconds.toString(PlayerPrefs.GetInt("Slot" + SlotNum + "sub1_PlayTimeLeft"));
 				SlotText.text = "PlayTime: " + ThisSlotPlayTimeText;
 				Debug.Log("Slot " + SlotNum + " loaded values OK ");
 				GetComponent<Renderer>().material.mainTexture = ThisSlotPic;
 				// Sets texture scale to 1,1 and offset to 0,0 so the whole screenshot fills the
 				// slot box.
-				int e = 1;
-				Vector2 g = GetComponent<Renderer>().material.mainTextureScale;
-				g.x = e;
-				GetComponent<Renderer>().material.mainTextureScale = g;
-				int r = 1;
-				Vector2 s = GetComponent<Renderer>().material.mainTextureScale;
-				s.y = r;
-				GetComponent<Renderer>().material.mainTextureScale = s;
-				int w = 0;
-				Vector2 x = GetComponent<Renderer>().material.mainTextureOffset;
-				x.x = w;
-				GetComponent<Renderer>().material.mainTextureOffset = x;
-				int y = 0;
-				Vector2 z = GetComponent<Renderer>().material.mainTextureOffset;
-				z.y = y;
-				GetComponent<Renderer>().material.mainTextureOffset = z;
+				Vector2 textureScale = GetComponent<Renderer>().material.mainTextureScale;
+				textureScale.x = 1;
+				GetComponent<Renderer>().material.mainTextureScale = textureScale;
+				textureScale = GetComponent<Renderer>().material.mainTextureScale;
+				textureScale.y = 1;
+				GetComponent<Renderer>().material.mainTextureScale = textureScale;
+				Vector2 textureOffset = GetComponent<Renderer>().material.mainTextureOffset;
+				textureOffset.x = 0;
+				GetComponent<Renderer>().material.mainTextureOffset = textureOffset;
+				textureOffset = GetComponent<Renderer>().material.mainTextureOffset;
+				textureOffset.y = 0;
+				GetComponent<Renderer>().material.mainTextureOffset = textureOffset;
 			} else {
 				Debug.Log("Slot " + SlotNum + " data corrupted! ");
 				IsSlotEmpty = true;
@@ -69,13 +65,13 @@ public class SlotBoxScript : MonoBehaviour {
 			Debug.Log("Chosen Slot: " + AutoSaveGameScript.CurrentSaveSlot + "  sub: " + AutoSaveGameScript.SubSlot);
 			// In the NewGame menu an empty slot starts a new game at once, while a used slot asks
 			// before overwriting; the slot and sub-slot are already set for either path.
-			if ((((TitleMenuScript)MenuHolder.GetComponent(typeof(TitleMenuScript))).CurrentMenu) == "NewGame") if (IsSlotEmpty) MenuHolder.SendMessage("BeginNewGame", SendMessageOptions.DontRequireReceiver); else MenuHolder.SendMessage("SwitchTo_Folder_SlotOverWrite", SendMessageOptions.DontRequireReceiver);
-			if ((((TitleMenuScript)MenuHolder.GetComponent(typeof(TitleMenuScript))).CurrentMenu) == "Continue" && !IsSlotEmpty) MenuHolder.SendMessage("LoadGame", SendMessageOptions.DontRequireReceiver);
+			if (MenuHolder.GetComponent<TitleMenuScript>().CurrentMenu == "NewGame") if (IsSlotEmpty) MenuHolder.SendMessage("BeginNewGame", SendMessageOptions.DontRequireReceiver); else MenuHolder.SendMessage("SwitchTo_Folder_SlotOverWrite", SendMessageOptions.DontRequireReceiver);
+			if (MenuHolder.GetComponent<TitleMenuScript>().CurrentMenu == "Continue" && !IsSlotEmpty) MenuHolder.SendMessage("LoadGame", SendMessageOptions.DontRequireReceiver);
 			ButtonHolded = InverBoolean(ButtonHolded);
 		}
 	}
 	public virtual void OnMouseDown() { FingerTouch(); }
 	public virtual bool InverBoolean(bool SomeBoolean) {
-		return SomeBoolean ? false : true;
+		return !SomeBoolean;
 	}
 }

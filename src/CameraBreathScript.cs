@@ -65,7 +65,7 @@ public class CameraBreathScript : MonoBehaviour {
 		if (rPhaseX >= 360) rPhaseX -= 360;
  
   // Apply phased offset to original values
-		float _rX = (float) rX + arX * Mathf.Sin(rPhaseX * 0.017453277f);
+		float _rX = rX + arX * Mathf.Sin(rPhaseX * 0.017453277f);
  
  
   // Compute X- rotation
@@ -79,7 +79,7 @@ public class CameraBreathScript : MonoBehaviour {
  
 		rPhaseY += Time.deltaTime * rsY;
 		if (rPhaseY >= 360) rPhaseY -= 360;
-		float _rY = (float) rY + arY * Mathf.Sin(rPhaseY * 0.017453277f);
+		float _rY = rY + arY * Mathf.Sin(rPhaseY * 0.017453277f);
  
  
 		_r = this.transform.localRotation;
@@ -92,7 +92,7 @@ public class CameraBreathScript : MonoBehaviour {
  
 		rPhaseZ += Time.deltaTime * rsZ;
 		if (rPhaseZ >= 360) rPhaseZ -= 360;
-		float _rZ = (float) rZ + arZ * Mathf.Sin(rPhaseZ * 0.017453277f);
+		float _rZ = rZ + arZ * Mathf.Sin(rPhaseZ * 0.017453277f);
  
  
 		_r = this.transform.localRotation;
@@ -106,7 +106,7 @@ public class CameraBreathScript : MonoBehaviour {
 		// the start.
 		mPhaseX += Time.deltaTime * msX;
 		if (mPhaseX >= 360) mPhaseX -= 360;
-		float _mX = (float) mX + amX * Mathf.Sin(mPhaseX * 0.017453277f);
+		float _mX = mX + amX * Mathf.Sin(mPhaseX * 0.017453277f);
 		Vector3 _m = this.transform.localPosition;
 		_m.x = _mX;
 		this.transform.localPosition = _m;
@@ -114,7 +114,7 @@ public class CameraBreathScript : MonoBehaviour {
  
 		mPhaseY += Time.deltaTime * msY;
 		if (mPhaseY >= 360) mPhaseY -= 360;
-		float _mY = (float) mY + amY * Mathf.Sin(mPhaseY * 0.017453277f);
+		float _mY = mY + amY * Mathf.Sin(mPhaseY * 0.017453277f);
 		_m = this.transform.localPosition;
 		_m.y = _mY;
 		this.transform.localPosition = _m;
@@ -122,7 +122,7 @@ public class CameraBreathScript : MonoBehaviour {
  
 		mPhaseZ += Time.deltaTime * msZ;
 		if (mPhaseZ >= 360) mPhaseZ -= 360;
-		float _mZ = (float) mZ + amZ * Mathf.Sin(mPhaseZ * 0.017453277f);
+		float _mZ = mZ + amZ * Mathf.Sin(mPhaseZ * 0.017453277f);
 		_m = this.transform.localPosition;
 		_m.z = _mZ;
 		this.transform.localPosition = _m;

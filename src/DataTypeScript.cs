@@ -16,7 +16,7 @@ public class DataTypeScript : MonoBehaviour
     public void DataConfirm()
     {
         DataArriveConfirm = true;
-        UnityEngine.Debug.Log("Data confirmed");
+        Debug.Log("Data confirmed");
     }
 
     public virtual void FixedUpdate()
@@ -25,7 +25,7 @@ public class DataTypeScript : MonoBehaviour
         // absent holder is retried next step.
         if (this.DataArriveConfirm == false)
         {
-            UnityEngine.Debug.Log("FixedUpdate :: " + gameObject.name);
+            Debug.Log("FixedUpdate :: " + gameObject.name);
             GameObject the_data_holder = GameObject.Find("_DataHolder_");
             if (the_data_holder != null)
             {

@@ -25,6 +25,6 @@ public class MenuItemButtonScript : MonoBehaviour {
 
 	public bool InverBoolean(bool SomeBoolean) {
 		// Returns the negation of the argument.
-		return (SomeBoolean)? (1==0) : (1==1);
+		return !SomeBoolean;
 	}
 }

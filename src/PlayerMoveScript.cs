@@ -311,8 +311,8 @@ public class PlayerMoveScript : MonoBehaviour
             
 			// Tilt is read every step, but acts only while tilt control is on and no move is in
 			// progress.
-			float gyroY_Mod = Input.acceleration.y * 1f;
-			float gyroX_Mod = Input.acceleration.x * 1f;
+			float gyroY_Mod = Input.acceleration.y;
+			float gyroX_Mod = Input.acceleration.x;
 			
 			if(GyroscopeEnabled == true)
 			{

@@ -21,7 +21,7 @@ public class SeparateStreamLoadAndSave : MonoBehaviour {
 		Debug.Log(" :::: Stream get : " + CurrentMapPicUrl);
 		yield return streamCurMapPicImage;
 		Debug.Log(" :::: Stream prepared : " + CurrentMapPicUrl);
-		LoaderHost = (GameObject.Find("_MapPicLoader_").GetComponent(typeof(LoadMapPicFromServerScript))) as LoadMapPicFromServerScript;
+		LoaderHost = GameObject.Find("_MapPicLoader_").GetComponent<LoadMapPicFromServerScript>();
 		// A response of 10689 bytes or fewer counts as a failure, the same as a transfer error.
 		if (streamCurMapPicImage.error == null && streamCurMapPicImage.size > 10689) {
 			Debug.Log("Load MapPic done :: " + gameObject.name + " :: Save It To Disk");
@@ -33,12 +33,12 @@ public class SeparateStreamLoadAndSave : MonoBehaviour {
 			Debug.Log("--MAP PIC SAVED TO CACHE-- :" + filePictureName);
 			// Each finished stream lowers the host's count of live loader prefabs by one, on
 			// success and on failure alike.
-			if ((bool)LoaderHost) LoaderHost.PrefabCreated = LoaderHost.PrefabCreated - 1;
+			if (LoaderHost) LoaderHost.PrefabCreated = LoaderHost.PrefabCreated - 1;
 			StartCoroutine(DeleteThis());
 		} else {
 			Debug.Log("Load MapPic fail.");
 			// The host was looked up before the branch, so it hears of a failure too.
-			if ((bool)LoaderHost) {
+			if (LoaderHost) {
 				LoaderHost.WasLoadError = true;
 				LoaderHost.LoadingStatusText.text = "Can't load MapFile. Please check your Internet connection and try again later";
 				LoaderHost.PrefabCreated = LoaderHost.PrefabCreated - 1;

@@ -3,11 +3,9 @@ using UnityEngine;
 [System.Serializable]
 public class SpriteLookToCamera : MonoBehaviour {
 	public Transform CameraBody;
-	public SpriteLookToCamera() {
-	}
 	public virtual void Start() {
 		// Falls back to the object tagged MainCamera when no camera is assigned.
-		if (!(bool)CameraBody) CameraBody = GameObject.FindGameObjectWithTag("MainCamera").transform;
+		if (!CameraBody) CameraBody = GameObject.FindGameObjectWithTag("MainCamera").transform;
 	}
 	public virtual void Update() {
 		Vector3 targetDirection = CameraBody.position - transform.position;

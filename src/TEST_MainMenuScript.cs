@@ -124,7 +124,7 @@ public class TEST_MainMenuScript : MonoBehaviour {
 			
 			// The play time text comes from the slot's PlayTimeLeft integer, passed on as a whole
 			// number.
-			Slot1PlayTimeText = _Seconds.toString((int)PlayerPrefs.GetInt("Slot1sub1_PlayTimeLeft"));
+			Slot1PlayTimeText = _Seconds.toString(PlayerPrefs.GetInt("Slot1sub1_PlayTimeLeft"));
 		} else {
 			IsSlot1Empty = true;
 		}
@@ -136,7 +136,7 @@ public class TEST_MainMenuScript : MonoBehaviour {
 			Slot2_Pic = new Texture2D(360, 270, TextureFormat.RGB24, false);
 			Slot2_Pic.LoadImage((byte[])SaveLoad.LoadFile(tempUrl));
 			
-			Slot2PlayTimeText = _Seconds.toString((int)PlayerPrefs.GetInt("Slot2sub1_PlayTimeLeft"));
+			Slot2PlayTimeText = _Seconds.toString(PlayerPrefs.GetInt("Slot2sub1_PlayTimeLeft"));
 		} else {
 			IsSlot2Empty = true;
 		}
@@ -148,7 +148,7 @@ public class TEST_MainMenuScript : MonoBehaviour {
 			Slot3_Pic = new Texture2D(360, 270, TextureFormat.RGB24, false);
 			Slot3_Pic.LoadImage((byte[])SaveLoad.LoadFile(tempUrl));
 			
-			Slot3PlayTimeText = _Seconds.toString((int)PlayerPrefs.GetInt("Slot3sub1_PlayTimeLeft"));
+			Slot3PlayTimeText = _Seconds.toString(PlayerPrefs.GetInt("Slot3sub1_PlayTimeLeft"));
 		} else {
 			IsSlot3Empty = true;
 		}
@@ -160,7 +160,7 @@ public class TEST_MainMenuScript : MonoBehaviour {
 			Slot4_Pic = new Texture2D(360, 270, TextureFormat.RGB24, false);
 			Slot4_Pic.LoadImage((byte[])SaveLoad.LoadFile(tempUrl));
 			
-			Slot4PlayTimeText = _Seconds.toString((int)PlayerPrefs.GetInt("Slot4sub1_PlayTimeLeft"));
+			Slot4PlayTimeText = _Seconds.toString(PlayerPrefs.GetInt("Slot4sub1_PlayTimeLeft"));
 		} else {
 			IsSlot4Empty = true;
 		}

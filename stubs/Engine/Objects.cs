@@ -73,8 +73,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
-        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
-
         public void SendMessage(string methodName, SendMessageOptions options) => EngineHost.Send(this, methodName, null, false, options);
 
         public void SendMessage(string methodName, object value, SendMessageOptions options) => EngineHost.Send(this, methodName, value, true, options);
@@ -91,8 +89,6 @@ namespace UnityEngine
         public override string name { get => gameObject.name; set => gameObject.name = value; }
 
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
 
         internal virtual void OnCopied() { }
     }

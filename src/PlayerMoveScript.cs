@@ -58,28 +58,24 @@ public class PlayerMoveScript : MonoBehaviour
 	{
 		if(IsSavingNow)
 		{
-			float color_Mult = 0.5f;
 			Color newCol = LoadingBox.color;
-			newCol.a = color_Mult;
+			newCol.a = 0.5f;
 			LoadingBox.color = newCol;
 			// Alpha grows as the arrow falls: at y = -100 it is 0.5, at y = -145 it is 1.0.
-			float color_Mult_2 = 0.5f + 0.5f * -(LoadingArrow.pixelInset.y + 100) / 45;
 			Color newCol_2 = LoadingArrow.color;
-			newCol_2.a = color_Mult_2;
+			newCol_2.a = 0.5f + 0.5f * -(LoadingArrow.pixelInset.y + 100) / 45;
 			LoadingArrow.color = newCol_2;
 			// Speed shrinks as the arrow nears -100: at y = -55 it moves 50 units per second, at y
 			// = -100 it moves 50 - 45*0/85 = 50 too, so the term only shifts speed below -100.
-			float box_y_Mult = LoadingArrow.pixelInset.y - (50 - 45 * -(LoadingArrow.pixelInset.y + 100) / 85) * Time.deltaTime;
 			Rect newPixInset = LoadingArrow.pixelInset;
-			newPixInset.y = box_y_Mult;
+			newPixInset.y = LoadingArrow.pixelInset.y - (50 - 45 * -(LoadingArrow.pixelInset.y + 100) / 85) * Time.deltaTime;
 			LoadingArrow.pixelInset = newPixInset;
 			// Once the arrow reaches -100 or below it snaps back to -55, so the slide loops for as
 			// long as IsSavingNow stays true.
 			if(!(LoadingArrow.pixelInset.y > -100))
 			{
-				int box_y_mult_2 = -55;
 				Rect newPixInset_2 = LoadingArrow.pixelInset;
-				newPixInset_2.y = box_y_mult_2;
+				newPixInset_2.y = -55;
 				LoadingArrow.pixelInset = newPixInset_2;
 			}
 		}
@@ -89,13 +85,11 @@ public class PlayerMoveScript : MonoBehaviour
 			if(NeedHideLoading)
 			{
 				NeedHideLoading = false;
-				int color_Mult = 0;
 				Color newCol = LoadingBox.color;
-				newCol.a = color_Mult;
+				newCol.a = 0;
 				LoadingBox.color = newCol;
-				int color_Mult_2 = 0;
 				Color newCol_2 = LoadingArrow.color;
-				newCol_2.a = color_Mult_2;
+				newCol_2.a = 0;
 				LoadingArrow.color = newCol_2;
 				StartCoroutine(ClearTextAfterFewSeconds());
 			}
@@ -463,9 +457,8 @@ public class PlayerMoveScript : MonoBehaviour
         NeedMove = false;
         Phase = 1;
 		GameStarted = false;
-		float newPos = 0.5f;
 		Vector3 newTransPos = LoadPictureMapDATA.ExitMessage.transform.position;
-		newTransPos.y = newPos;
+		newTransPos.y = 0.5f;
 		LoadPictureMapDATA.ExitMessage.transform.position = newTransPos;
 		yield return new WaitForSeconds(3f);
 		if(LevelLoadedOK)

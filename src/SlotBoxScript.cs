@@ -33,18 +33,8 @@ public class SlotBoxScript : MonoBehaviour {
 				GetComponent<Renderer>().material.mainTexture = ThisSlotPic;
 				// Sets texture scale to 1,1 and offset to 0,0 so the whole screenshot fills the
 				// slot box.
-				Vector2 textureScale = GetComponent<Renderer>().material.mainTextureScale;
-				textureScale.x = 1;
-				GetComponent<Renderer>().material.mainTextureScale = textureScale;
-				textureScale = GetComponent<Renderer>().material.mainTextureScale;
-				textureScale.y = 1;
-				GetComponent<Renderer>().material.mainTextureScale = textureScale;
-				Vector2 textureOffset = GetComponent<Renderer>().material.mainTextureOffset;
-				textureOffset.x = 0;
-				GetComponent<Renderer>().material.mainTextureOffset = textureOffset;
-				textureOffset = GetComponent<Renderer>().material.mainTextureOffset;
-				textureOffset.y = 0;
-				GetComponent<Renderer>().material.mainTextureOffset = textureOffset;
+				GetComponent<Renderer>().material.mainTextureScale = new Vector2(1, 1);
+				GetComponent<Renderer>().material.mainTextureOffset = new Vector2(0, 0);
 			} else {
 				Debug.Log("Slot " + SlotNum + " data corrupted! ");
 				IsSlotEmpty = true;

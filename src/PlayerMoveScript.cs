@@ -19,7 +19,6 @@ public class PlayerMoveScript : MonoBehaviour
     bool NeedMove;
     int OldPosX = -1;
     int OldPosY = -1;
-    int OldPosUP;
     int NewPosX = -1;
     int NewPosY = -1;
     /// <summary>
